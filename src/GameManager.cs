@@ -87,7 +87,7 @@ public class GameManager : MonoBehaviour {
         weight.maxValue = GlobalGameManager.instance.playerInventorySize;
         weight.value = playerController.currentCapacity;
 
-        money.text = GlobalGameManager.instance.coinsCollected.ToString();
+        money.text = GlobalGameManager.instance.playerCoin.ToString();
     }
 
     public void SaveLevelState() {
