@@ -11,7 +11,8 @@ namespace UnityEngine {
         internal bool destroyed;
         public virtual string name { get; set; }
 
-        public static implicit operator bool (Object o) => o is not null && !o.destroyed;
+        /// <summary>False for null, and for what is destroyed with its GameObject.</summary>
+        public static implicit operator bool (Object o) => o is not null && !(o is Component c && c.gameObject is not null ? c.gameObject : o).destroyed;
 
         public static T Instantiate<T> (T original) where T : Object {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -159,6 +160,7 @@ namespace UnityEngine {
             objects.Clear ();
             coroutines.Clear ();
             pendingScene = -1;
+            loading = inFrame = false;
         }
 
         /// <summary>Sets Time.deltaTime and runs one frame: Start, Update, then the coroutines.</summary>

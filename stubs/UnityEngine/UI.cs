@@ -2,12 +2,6 @@
 using System;
 
 namespace UnityEngine.Events {
-    public class UnityEvent {
-        Action listeners;
-        public void AddListener (Action call) => listeners += call;
-        public void Invoke () => listeners?.Invoke ();
-    }
-
     public class UnityEvent<T> {
         Action<T> listeners;
         public void AddListener (Action<T> call) => listeners += call;
@@ -22,9 +16,7 @@ namespace UnityEngine.UI {
         public bool interactable = true;
     }
 
-    public class Button : Selectable {
-        public UnityEvent onClick = new UnityEvent ();
-    }
+    public class Button : Selectable { }
 
     public class Slider : Selectable {
         public float minValue, maxValue = 1, value;
