@@ -50,7 +50,8 @@ namespace UnityEngine {
             foreach (Type type in components)
                 if (type != transformType) AddComponent (type);
         }
-        internal GameObject (string name, bool register) {
+        /// <summary>An object with no components yet, for Instantiate's copy.</summary>
+        internal GameObject (string name, bool bare) {
             this.name = name;
             Engine.objects.Add (this);
         }
