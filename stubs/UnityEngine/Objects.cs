@@ -35,7 +35,7 @@ namespace UnityEngine {
         }
         public static T FindObjectOfType<T> () where T : Object => FindObjectsOfType<T> ().FirstOrDefault ();
         public static T[] FindObjectsOfType<T> () where T : Object =>
-            Engine.objects.Where (o => o.active && !o.destroyed).SelectMany (o => o.components).OfType<T> ().ToArray ();
+            Engine.objects.Where (o => o.active).SelectMany (o => o.components).OfType<T> ().ToArray ();
     }
 
     public class GameObject : Object {
@@ -58,7 +58,7 @@ namespace UnityEngine {
         public bool activeSelf => active;
 
         public static GameObject Find (string name) =>
-            Engine.objects.FirstOrDefault (o => o.active && !o.destroyed && o.name == name);
+            Engine.objects.FirstOrDefault (o => o.active && o.name == name);
 
         public T AddComponent<T> () where T : Component => (T)AddComponent (typeof (T));
         public Component AddComponent (Type type) {
@@ -148,6 +148,7 @@ namespace UnityEngine {
     /// The host's side of the stand-in: Frame runs one frame, Reset empties the world.
     /// </summary>
     public static class Engine {
+        /// <summary>The live objects: a destroyed one leaves this list at once.</summary>
         internal static List<GameObject> objects = new List<GameObject> ();
         static List<Coroutine> coroutines = new List<Coroutine> ();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
@@ -190,7 +191,7 @@ namespace UnityEngine {
             }
         }
 
-        static bool Alive (Component c) => c && c.gameObject.active && !c.gameObject.destroyed;
+        static bool Alive (Component c) => c && c.gameObject.active;
         static IEnumerable<Component> Live () => objects.Where (o => o.active).SelectMany (o => o.components).Where (c => c.awoken);
 
         internal static Coroutine Run (IEnumerator routine, MonoBehaviour owner) {
