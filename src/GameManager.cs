@@ -78,6 +78,9 @@ public class GameManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        // Awake loads no UI without a GlobalGameManager, so there is nothing to set.
+        if (!energy)
+            return;
         //Set energy, coins, weight in UI screen
         energy.maxValue = GlobalGameManager.instance.playerMaxEnergy;
         // The energy bar reads the PlayerController. The home scene reads GlobalGameManager

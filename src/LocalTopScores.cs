@@ -11,6 +11,7 @@ public class LocalTopScores : CustomAsset <LocalTopScores> {
         if(list == null)
             Size (5);
         base.OnEnable ();
+        last = list.Length - 1;
     }
     /// <summary>
     /// Reallocating discards the old scores; the same size keeps them.

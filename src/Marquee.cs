@@ -26,6 +26,8 @@ public class Marquee : MonoBehaviour
     /// </summary>
     IEnumerator displaying (string text) {
         yield return Hide();              // waits until any current message has finished
+        if (text.Length == 0)
+            yield break;                  // an empty message has nothing to scroll
         repeat = repeats + 1;
         content.text = text;
         yield return null;   // waits for UI to work out size

@@ -16,7 +16,7 @@ public class Tickertape : Marquee {
 
     Pick Feed (string name) {
         if(!feeds.ContainsKey (name)) {
-            string contents = (Resources.Load (name) as TextAsset).text;
+            string contents = (Resources.Load (name) as TextAsset)?.text;
             if(contents == null || contents.Length == 0)
                 return null;
             // Each line becomes one entry. A "\r" before the newline stays in the text.
@@ -29,10 +29,10 @@ public class Tickertape : Marquee {
         feeds.Add (name, picker);
     }
     public void Pick (string name) {
-        Show (Feed (name).Pick ());
+        Show (Feed (name)?.Pick () ?? "");
     }
     public void Pick (params string[] names) {
         // Chooses a feed uniformly first, then a line from it.
-        Show (Feed (names[random.Next (0, names.Length)]).Pick ());
+        Show (Feed (names[random.Next (0, names.Length)])?.Pick () ?? "");
     }
  }

@@ -116,6 +116,10 @@ public class PartsTests {
         }
         Assert.False (marquee.Showing ());
         Assert.Equal (3, passes);
+
+        marquee.Show ("");
+        Run (1);
+        Assert.False (marquee.Showing ());
     }
 
     [Fact]
@@ -142,6 +146,10 @@ public class PartsTests {
         tape.Pick ("Mine");
         Run (5);
         Assert.Equal ("Only news", content.text);
+
+        tape.Pick ("headlines");
+        Run (10);
+        Assert.False (tape.Showing ());
     }
 
     [Fact]
@@ -162,6 +170,13 @@ public class PartsTests {
 
         again.Clear ();
         Assert.Equal (new int[5], ScriptableObject.CreateInstance<LocalTopScores> ().list);
+
+        // Unity enables a saved asset after filling its fields.
+        PlayerPrefs.DeleteAll ();
+        LocalTopScores loaded = new LocalTopScores { list = new[] { 50, 40, 30, 20, 10 } };
+        loaded.OnEnable ();
+        Assert.True (loaded.UpdateWith (45));
+        Assert.Equal (new[] { 50, 45, 40, 30, 20 }, loaded.list);
     }
 
     [Fact]
