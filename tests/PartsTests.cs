@@ -6,15 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 public class PartsTests {
-    const float frame = 1f / 30;
-
     public PartsTests () {
         Engine.Reset ();
-    }
-
-    static void Run (float seconds) {
-        for (int i = 0; i < seconds * 30; i++)
-            Engine.Frame (frame);
     }
 
     static T Child<T> (string name, Component parent, params System.Type[] more) where T : Component {
@@ -32,7 +25,7 @@ public class PartsTests {
         tile.currentGroundType = GroundController.GroundType.Ground2;
         tile.currentBonusType = GroundController.BonusType.key;
         tile.currentNonVisibilityType = GroundController.NonVisibilityType.Per75;
-        Engine.Frame (frame);
+        Engine.Frame (Host.frameTime);
         Assert.Same (tile.ground2, ground.sprite);
         Assert.Same (tile.key, bonus.sprite);
         Assert.False (tile.isWalkable);
@@ -54,13 +47,13 @@ public class PartsTests {
         camera.transform.position = new Vector3 (12, 7);
         camera.targetPos = new Vector3 (13, 8);
         camera.isMoving = true;
-        Run (2);
+        Host.Run (2);
         Assert.Equal (new Vector3 (13, 8), camera.transform.position);
         Assert.False (camera.isMoving);
 
         camera.targetPos = new Vector3 (28, 8);
         camera.isMoving = true;
-        Run (1);
+        Host.Run (1);
         Assert.Equal (new Vector3 (13, 8), camera.transform.position);
     }
 
@@ -72,18 +65,18 @@ public class PartsTests {
         dialog.buttons = new[] { Child<Button> ("Yes", dialog), Child<Button> ("No", dialog) };
         Text yesLabel = Child<Text> ("Label", dialog.buttons[0]);
         Child<Text> ("Label", dialog.buttons[1]);
-        Engine.Frame (frame);
+        Engine.Frame (Host.frameTime);
 
         dialog.StartCoroutine (dialog.Activate ("Dig here?", "Sure", ""));
         Assert.Equal ("Dig here?", dialog.message.text);
         Assert.Equal ("Sure", yesLabel.text);
         Assert.False (dialog.buttons[1].gameObject.activeSelf);
-        Run (1);
+        Host.Run (1);
         Assert.True (canvas.enabled);
         Assert.Null (dialog.action);
 
         dialog.PressButton (dialog.buttons[0]);
-        Engine.Frame (frame);
+        Engine.Frame (Host.frameTime);
         Assert.False (canvas.enabled);
         Assert.Equal ("Yes", dialog.action);
     }
@@ -97,7 +90,7 @@ public class PartsTests {
         content.rectTransform.size = new Vector2 (0, 20);
         content.rectTransform.pivot = new Vector2 (0, 1);
         T marquee = viewport.gameObject.AddComponent<T> ();
-        Engine.Frame (frame);
+        Engine.Frame (Host.frameTime);
         return marquee;
     }
 
@@ -110,7 +103,7 @@ public class PartsTests {
         int passes = 0;
         for (int i = 0; i < 600 && marquee.Showing (); i++) {
             float x = content.position.x;
-            Engine.Frame (frame);
+            Engine.Frame (Host.frameTime);
             if (content.position.x > x)
                 passes++;
         }
@@ -118,7 +111,7 @@ public class PartsTests {
         Assert.Equal (3, passes);
 
         marquee.Show ("");
-        Run (1);
+        Host.Run (1);
         Assert.False (marquee.Showing ());
     }
 
@@ -127,10 +120,10 @@ public class PartsTests {
         Marquee marquee = Viewport<Marquee> ();
         marquee.repeats = 100;
         marquee.Show ("Coins!");
-        Run (1);
+        Host.Run (1);
         Assert.True (marquee.Showing ());
         marquee.StartCoroutine (marquee.Hide ());
-        Run (2);
+        Host.Run (2);
         Assert.False (marquee.Showing ());
     }
 
@@ -139,16 +132,16 @@ public class PartsTests {
         Tickertape tape = Viewport<Tickertape> ();
         Text content = tape.GetComponentInChildren<Text> ();
         tape.Pick ("Headlines");
-        Engine.Frame (frame);
+        Engine.Frame (Host.frameTime);
         Assert.Contains (content.text, new[] { "Gold found at the dig site", "Rain today" });
 
         tape.addFeed ("Mine", new RandomPick (new[] { "Only news" }));
         tape.Pick ("Mine");
-        Run (5);
+        Host.Run (5);
         Assert.Equal ("Only news", content.text);
 
         tape.Pick ("headlines");
-        Run (10);
+        Host.Run (10);
         Assert.False (tape.Showing ());
     }
 
