@@ -43,8 +43,7 @@ public class HomeManager : MonoBehaviour {
         weight.maxValue = GlobalGameManager.instance.playerInventorySize;
         weight.value = GlobalGameManager.instance.playerCurrentInventory;
 
-        int PlayerMoney = GlobalGameManager.instance.playerMoney;
-        moneyComponent.text = "$" + PlayerMoney.ToString();
+        moneyComponent.text = "$" + GlobalGameManager.instance.playerMoney.ToString();
     }
 
     public void BackToMainMenu() {
