@@ -15,7 +15,7 @@ public class HomePlayerController : MonoBehaviour
         Level3,
     }
 
-    public HomePlayerController.PlayerLevel currentPlayerLevel;
+    public PlayerLevel currentPlayerLevel;
     public Sprite playerRightLevel1;
     public Sprite playerLeftLevel1;
     public Sprite playerFrontLevel1;
@@ -122,15 +122,15 @@ public class HomePlayerController : MonoBehaviour
     {
         if (!isPlayerMoving)
         {
-            if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level1)
+            if (currentPlayerLevel == PlayerLevel.Level1)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerLeftLevel1;
             }
-            else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level2)
+            else if (currentPlayerLevel == PlayerLevel.Level2)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerLeftLevel2;
             }
-            else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level3)
+            else if (currentPlayerLevel == PlayerLevel.Level3)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerLeftLevel3;
             }
@@ -148,15 +148,15 @@ public class HomePlayerController : MonoBehaviour
     {
         if (!isPlayerMoving)
         {
-            if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level1)
+            if (currentPlayerLevel == PlayerLevel.Level1)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerRightLevel1;
             }
-            else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level2)
+            else if (currentPlayerLevel == PlayerLevel.Level2)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerRightLevel2;
             }
-            else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level3)
+            else if (currentPlayerLevel == PlayerLevel.Level3)
             {
                 this.GetComponent<SpriteRenderer>().sprite = playerRightLevel3;
             }
@@ -175,15 +175,15 @@ public class HomePlayerController : MonoBehaviour
     /// </summary>
     public void MoveDown()
     {
-        if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level1)
+        if (currentPlayerLevel == PlayerLevel.Level1)
         {
             this.GetComponent<SpriteRenderer>().sprite = playerFrontLevel1;
         }
-        else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level2)
+        else if (currentPlayerLevel == PlayerLevel.Level2)
         {
             this.GetComponent<SpriteRenderer>().sprite = playerFrontLevel2;
         }
-        else if (currentPlayerLevel == HomePlayerController.PlayerLevel.Level3)
+        else if (currentPlayerLevel == PlayerLevel.Level3)
         {
             this.GetComponent<SpriteRenderer>().sprite = playerFrontLevel3;
         }
@@ -222,15 +222,15 @@ public class HomePlayerController : MonoBehaviour
     {
         if (GlobalGameManager.instance.playerCurrentLevel == 1)
         {
-            currentPlayerLevel = HomePlayerController.PlayerLevel.Level1;
+            currentPlayerLevel = PlayerLevel.Level1;
         }
         else if (GlobalGameManager.instance.playerCurrentLevel == 2)
         {
-            currentPlayerLevel = HomePlayerController.PlayerLevel.Level2;
+            currentPlayerLevel = PlayerLevel.Level2;
         }
         else if (GlobalGameManager.instance.playerCurrentLevel == 3)
         {
-            currentPlayerLevel = HomePlayerController.PlayerLevel.Level3;
+            currentPlayerLevel = PlayerLevel.Level3;
         }
     }
 
