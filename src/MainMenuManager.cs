@@ -10,12 +10,12 @@ public class MainMenuManager : MonoBehaviour
     private void Start()
     {
         buttonChirp = this.GetComponent<AudioSource>();
-        Toggle isOnCheck = GameObject.Find("Sound").GetComponent<Toggle>();
+        Toggle soundToggle = GameObject.Find("Sound").GetComponent<Toggle>();
 
         // Brings the toggle in line with the stored music setting only when the two differ.
-        if (isOnCheck.isOn != GlobalGameManager.instance.PlayMusic)
+        if (soundToggle.isOn != GlobalGameManager.instance.PlayMusic)
         {
-            isOnCheck.isOn = GlobalGameManager.instance.PlayMusic;
+            soundToggle.isOn = GlobalGameManager.instance.PlayMusic;
             ChangeSound();
         }
     }
