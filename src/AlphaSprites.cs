@@ -14,8 +14,8 @@ public class AlphaSprites : MonoBehaviour {
 	/// <summary>
 	/// A Vector2 converts with z = 0, so the z scale becomes 0.
 	/// </summary>
-	public void SetScaleToUnit (Vector2 tmp)
+	public void SetScaleToUnit (Vector2 scale)
     {
-        transform.localScale = tmp;
+        transform.localScale = scale;
     }
 }
