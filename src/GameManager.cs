@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour {
         //Set next level index to unlock
         if (nextLevelUnlocked) {
             // Full white when unlocked. Otherwise it is dimmed grey at 0.6 alpha.
-            GameObject.Find("NextLevelIndexSprite").GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            GameObject.Find("NextLevelIndexSprite").GetComponent<SpriteRenderer>().color = Color.white;
         }
         else
         {
